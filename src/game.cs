@@ -157,10 +157,9 @@ public void Update () {
 				
 			}
 		
-		// Because carParked is never cleared, NextLevel runs again on every frame while the game
-		// is not paused.
+		// carParked is cleared as it is acted on, so a lap clear runs NextLevel once.
 		if(carParked==true){
-			
+			carParked=false;
 			NextLevel();
 			
 		}
@@ -241,19 +240,7 @@ public void FixedUpdate() {
 				}
 		if (PlayerPrefs.GetInt ("addtime") == 2) {
 						PlayerPrefs.SetInt("addtime", 0);
-						float dummytimeLeft1 = PlayerPrefs.GetFloat( "besTTime");
-			// A lap counts as a new best only if it is strictly faster than the stored best; ties
-			// keep the old best.
-			if(!(starttime>=dummytimeLeft1))
-			{
-				PlayerPrefs.SetFloat("besTTime" ,starttime);
-				dummymin=(int)(starttime/60);
-				dummysec=(int) (starttime%60);
-				gameTimedummy2=dummyFormatTime();
-				
-				
-				
-			}
+						savebesTTime();
 						timeLeft += 45;
 			// This resets the lap clock so the next lap is timed from zero.
 			reSetGameTimer=true;
@@ -427,19 +414,30 @@ public string dummyFormatTime3()
 	}
 public void savebesTTime()
 	{
-		
-		
-		
+		float dummytimeLeft1 = PlayerPrefs.GetFloat( "besTTime");
+		// A lap counts as a new best only if it is strictly faster than the stored best; ties
+		// keep the old best.
+		if(!(starttime>=dummytimeLeft1))
+		{
+			PlayerPrefs.SetFloat("besTTime" ,starttime);
+			dummymin=(int)(starttime/60);
+			dummysec=(int) (starttime%60);
+			gameTimedummy2=dummyFormatTime();
+		}
 	}
 	
 public void savelastmaptime()
 	{
-		
-		
+		lastgameTimedummy3=starttime;
+		dummymin3=(int)(lastgameTimedummy3/60);
+		dummysec3=(int) (lastgameTimedummy3%60);
+		gameTimedummy3=dummyFormatTime3();
+		PlayerPrefs.SetFloat("lastmaptime", lastgameTimedummy3);
 	}
 	
 public	void reportScore() 
 	{
+		Social.ReportScore(PlayerPrefs.GetInt("Score"), "score", Reportscorecallback);
 	}
 	
 public	void Reportscorecallback(bool success) 
