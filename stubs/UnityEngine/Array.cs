@@ -8,7 +8,6 @@ namespace UnityScript.Lang {
 
 		public int length { get { return items.Count; } }
 
-		// Setting past the end grows the array.
 		public object this[int index] {
 			get { return items[index]; }
 			set { while (items.Count <= index) items.Add(null); items[index] = value; }
@@ -17,7 +16,6 @@ namespace UnityScript.Lang {
 		// Items are ordered as numbers, ints and floats alike.
 		public void Sort() { items.Sort((a, b) => Convert.ToDouble(a).CompareTo(Convert.ToDouble(b))); }
 
-		// Takes the first item away.
 		public void Shift() { items.RemoveAt(0); }
 	}
 }

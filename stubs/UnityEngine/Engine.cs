@@ -15,7 +15,6 @@ namespace UnityEngine {
 		internal static HashSet<Component> started = new HashSet<Component>();
 		internal static int frame, level = -1;
 
-		// No objects, time 0, no prefs.
 		public static void Reset() {
 			objects.Clear(); scenes.Clear(); routines.Clear(); doomed.Clear(); started.Clear();
 			PlayerPrefs.DeleteAll();
