@@ -47,7 +47,7 @@ public void OnTriggerEnter(Collider collision){
 
 		// Only TCon1 advances the round; the others read the stored value, so TCon1 must be
 		// triggered first for the new count to apply at the same time.
-		if (gameObject.name == "TCon1") {
+		if (gameObject.name == "TCon1" && collision.gameObject.name == "Body") {
 						roundNumber += 1;
 						PlayerPrefs.SetInt ("round", roundNumber);
 				}
@@ -107,9 +107,8 @@ public void randomgenerator() {
 
 	for(int j=0;j<4;j++){
 		
-		// The draw excludes the last element, since the int Range upper bound is exclusive and
-		// length-1 is passed.
-		int index= Random.Range(0,dummyarray.length-1); 
+		// The draw takes any remaining element, since the int Range upper bound is exclusive.
+		int index= Random.Range(0,dummyarray.length); 
 		
 		randomdistances[j]=dummyarray[index];
 		

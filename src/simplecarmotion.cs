@@ -39,7 +39,11 @@ public void OnGUI(){
 		if(bikecrossed==1){
 			// The label drifts upward as y grows during the fade.
 			GUI.Label(new Rect(Screen.width-100,Screen.height-y-350,50,20),"+10",style);
-			StartCoroutine(fadeaftertime(0.1f));
+			// The fade starts once; OnGUI runs every frame while the label shows.
+			if(stop==0){
+				stop=1;
+				StartCoroutine(fadeaftertime(0.1f));
+			}
 
 		}
 	}

@@ -170,8 +170,9 @@ public class JobTests {
 		Engine.Frame(0.02f);
 		Assert.Equal("Label 924,268,50,20 \"+10\" plus", GUI.draws.Single());
 		Play(0.3f);
-		Assert.True(car.y > 150);
-		Assert.InRange(car.style.normal.textColor.a, 0.01f, 0.99f);
+		// One fade, 0.01 and one pixel a frame from 0.1 s on, however many frames the label shows.
+		Assert.Equal(160, car.y);
+		Assert.Equal(0.9f, car.style.normal.textColor.a, 3);
 		Play(3);
 		Assert.Null(GameObject.Find("Car"));
 	}
