@@ -249,10 +249,8 @@ public void FixedUpdate() {
 
 public void LoadNewLevel()
 	{
-		int levelCount = new int();
-		int currentLevel = new int();
-		levelCount = Application.levelCount;
-		currentLevel = Application.loadedLevel;
+		int levelCount = Application.levelCount;
+		int currentLevel = Application.loadedLevel;
 		// The final scene wraps back to scene 0.
 		levelCount-=1;
 		if (currentLevel < levelCount)
@@ -414,10 +412,10 @@ public string dummyFormatTime3()
 	}
 public void savebesTTime()
 	{
-		float dummytimeLeft1 = PlayerPrefs.GetFloat( "besTTime");
+		float besttime = PlayerPrefs.GetFloat( "besTTime");
 		// A lap counts as a new best only if it is strictly faster than the stored best; ties
 		// keep the old best.
-		if(!(starttime>=dummytimeLeft1))
+		if(starttime<besttime)
 		{
 			PlayerPrefs.SetFloat("besTTime" ,starttime);
 			dummymin=(int)(starttime/60);
