@@ -15,10 +15,6 @@ public class CarCamAround : MonoBehaviour
 	public void LateUpdate()
 	{
 		if (!target) return;
-		// Velocity is computed from last frame's position but never read below; lastPos must still
-		// be updated every frame to stay current.
-		Vector3 velocity=(target.position - lastPos) / Time.deltaTime;
-		velocity.y = 0;
 		lastPos = target.position;
 		rot += Time.deltaTime;
 		// Orbit angle starts at -45 degrees and swings 30 degrees per second of accumulated time,

@@ -37,7 +37,7 @@ public class TrafficController : MonoBehaviour {
 		// ArrayZdist entries and randomly placed 4 left or right.
 		for(int i=0;i<5;i++){
 			
-			GameObject myClone=(GameObject)Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+ArrayX[Random.Range (0,2)],Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-ArrayZdist[i]),
+			Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+ArrayX[Random.Range (0,2)],Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-ArrayZdist[i]),
 			    (Respawnpositions[0].transform.rotation));
 			}
 		}
@@ -71,28 +71,28 @@ public void OnTriggerEnter(Collider collision){
 
 					// Random.Range with integer arguments (4, -5) picks a whole-number lateral
 					// jitter between the bounds.
-					GameObject myClone=(GameObject)Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x-ArrayZdist[i],Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-Random.Range(4,-5)),
+					Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x-ArrayZdist[i],Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-Random.Range(4,-5)),
 					(Respawnpositions[0].transform.rotation));
 				}
 		}
 
 		if((collision.gameObject.name=="Body")&&gameObject.name=="TCon1") {
 			for(int i=0;i<trafficgenerationcount;i++){
-				GameObject myClone=(GameObject)Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+Random.Range(4,-5),Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-ArrayZdist[i]),
+				Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+Random.Range(4,-5),Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-ArrayZdist[i]),
 					(Respawnpositions[0].transform.rotation));
 			}
 		}
 
 		if((collision.gameObject.name=="Body")&&gameObject.name=="TCon3") {
 			for(int i=0;i<trafficgenerationcount;i++){
-				GameObject myClone=(GameObject)Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+Random.Range(4,-5),Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z+ArrayZdist[i]),
+				Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+Random.Range(4,-5),Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z+ArrayZdist[i]),
 					(Respawnpositions[0].transform.rotation));
 			}
 		}
 		if((collision.gameObject.name=="Body")&&gameObject.name=="TCon4") {
 			// TCon4 always spawns seven cars regardless of round.
 			for(int i=0;i<7;i++){
-				GameObject myClone=(GameObject)Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+ArrayZdist[i],Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-Random.Range(4,-5)),
+				Instantiate(cars[Random.Range(0,4)],new Vector3(Respawnpositions[0].transform.position.x+ArrayZdist[i],Respawnpositions[0].transform.position.y,Respawnpositions[0].transform.position.z-Random.Range(4,-5)),
 					(Respawnpositions[0].transform.rotation));
 			}
 		}

@@ -31,7 +31,6 @@ public void Update () {
 						transform.Translate (0, 0, 15 * Time.deltaTime);
 				if (PlayerPrefs.GetInt ("round") == 4 || PlayerPrefs.GetInt ("round") > 4)
 						transform.Translate (0, 0, 10 * Time.deltaTime);
-		float dist=Vector3.Distance(transform.position,player.transform.position);
 		
 	}
 
