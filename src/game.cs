@@ -20,10 +20,10 @@ public class game : MonoBehaviour {
 	private 	int sec;
 	private 	int starttimemin;
 	private 	int starttimesec;
-	private		int dummymin;
-	private		int dummysec;
-	private		int dummymin3;
-	private		int dummysec3;
+	private		int besttimemin;
+	private		int besttimesec;
+	private		int lastmaptimemin;
+	private		int lastmaptimesec;
 	public GUISkin skin;
 	private bool outOfTime = false;
 	public bool crashed;
@@ -88,9 +88,9 @@ public void Start () {
 		if (PlayerPrefs.HasKey("besTTime"))
 		{
 			dummytimeLeft=PlayerPrefs.GetFloat( "besTTime");
-			dummymin=(int)(dummytimeLeft/60);
-			dummysec=(int) (dummytimeLeft%60);
-			gameTimedummy2=dummyFormatTime();
+			besttimemin=(int)(dummytimeLeft/60);
+			besttimesec=(int) (dummytimeLeft%60);
+			gameTimedummy2=BestFormatTime();
 			
 			
 		}
@@ -380,32 +380,32 @@ public string FormatTime()
 			bob+= sec.ToString();
 		return(bob);
 	}
-public string dummyFormatTime()
+public string BestFormatTime()
 	{
 		string bob=null;
-		if(dummymin<10)
-			bob ="00:0" + dummymin.ToString() + ":" ;
+		if(besttimemin<10)
+			bob ="00:0" + besttimemin.ToString() + ":" ;
 		else
-			bob ="00:" + dummymin.ToString() + ":" ;
-		if(dummysec<10)
-			bob+= "0" +dummysec.ToString();
+			bob ="00:" + besttimemin.ToString() + ":" ;
+		if(besttimesec<10)
+			bob+= "0" +besttimesec.ToString();
 		else
-			bob+= dummysec.ToString();
+			bob+= besttimesec.ToString();
 		
 		return(bob);
 		
 	}
-public string dummyFormatTime3()
+public string LastMapFormatTime()
 	{
 		string bob=null;
-		if(dummymin3<10)
-			bob ="00:0" + dummymin3.ToString() + ":" ;
+		if(lastmaptimemin<10)
+			bob ="00:0" + lastmaptimemin.ToString() + ":" ;
 		else
-			bob ="00:" + dummymin3.ToString() + ":" ;
-		if(dummysec3<10)
-			bob+= "0" +dummysec3.ToString();
+			bob ="00:" + lastmaptimemin.ToString() + ":" ;
+		if(lastmaptimesec<10)
+			bob+= "0" +lastmaptimesec.ToString();
 		else
-			bob+= dummysec3.ToString();
+			bob+= lastmaptimesec.ToString();
 		
 		return(bob);
 		
@@ -418,18 +418,18 @@ public void savebesTTime()
 		if(starttime<besttime)
 		{
 			PlayerPrefs.SetFloat("besTTime" ,starttime);
-			dummymin=(int)(starttime/60);
-			dummysec=(int) (starttime%60);
-			gameTimedummy2=dummyFormatTime();
+			besttimemin=(int)(starttime/60);
+			besttimesec=(int) (starttime%60);
+			gameTimedummy2=BestFormatTime();
 		}
 	}
 	
 public void savelastmaptime()
 	{
 		lastgameTimedummy3=starttime;
-		dummymin3=(int)(lastgameTimedummy3/60);
-		dummysec3=(int) (lastgameTimedummy3%60);
-		gameTimedummy3=dummyFormatTime3();
+		lastmaptimemin=(int)(lastgameTimedummy3/60);
+		lastmaptimesec=(int) (lastgameTimedummy3%60);
+		gameTimedummy3=LastMapFormatTime();
 		PlayerPrefs.SetFloat("lastmaptime", lastgameTimedummy3);
 	}
 	
